@@ -8,7 +8,6 @@ using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Media;
-using Microsoft.Xna.Framework.Net;
 using Microsoft.Xna.Framework.Storage;
 using PotentialEngine;
 #endregion
@@ -200,6 +199,135 @@ namespace Escapism
                 Engine.PointRenderer.RenderEmitter(emitterRed);
                 Engine.PointRenderer.RenderEmitter(emitterGreen);
                 Engine.PointRenderer.RenderEmitter(emitterBlue);
+            }
+        }
+
+        /// <summary>
+        /// This public method runs the game for one frame: the pad, the start screen, the specials,
+        /// the falling sphere, the time hand and the end of each of its revolutions.
+        /// </summary>
+        public override void Update()
+        {
+            // last keeps the previous update's pad state, so that presses count on their edge. A
+            // screen with its input disabled reads as a released pad.
+            GamePadState last = currentstate;
+            if (Parent.InputDisabled)
+                currentstate = new GamePadState();
+            else
+                currentstate = Engine.gpad.State;
+
+            //the game-over screen is run by Game1
+            if (back2menu)
+                return;
+
+            //the three colour emitters keep their particles moving
+            float elapsed = (float)Engine.GameTime.ElapsedGameTime.TotalSeconds;
+            emitterRed.Update(elapsed);
+            emitterGreen.Update(elapsed);
+            emitterBlue.Update(elapsed);
+
+            //on the start screen nothing moves until A starts the level
+            if (newgame)
+            {
+                if (currentstate.Buttons.A == ButtonState.Pressed && last.Buttons.A == ButtonState.Released)
+                {
+                    newgame = false;
+                    gamestarted = true;
+                    // Game1.currentsong already holds this song (set in the constructor).
+                    MediaPlayer.Play(currentlevelsong);
+                    musicplaying = true;
+                    MediaPlayer.ActiveSongChanged += new EventHandler(MediaPlayer_MediaStateChanged);
+                }
+                // Returning here keeps this A from also starting special A.
+                return;
+            }
+
+            // The level change clears musicplaying before it plays the next song, so it is set
+            // again once that song plays.
+            if (MediaPlayer.State == MediaState.Playing)
+                musicplaying = true;
+
+            //specials: each one bursts the spheres of its colour until the revolution ends
+            if (currentstate.Buttons.A == ButtonState.Pressed && last.Buttons.A == ButtonState.Released && Acanbeused)
+            {
+                specialA = true;
+                Aused = true;
+                Acanbeused = false;
+                specialready = false;
+                emitterGreen.Trigger(new Vector2(Width / 2, Height / 2));
+            }
+            if (currentstate.Buttons.B == ButtonState.Pressed && last.Buttons.B == ButtonState.Released && Bcanbeused)
+            {
+                specialB = true;
+                Bused = true;
+                Bcanbeused = false;
+                specialready = false;
+                emitterRed.Trigger(new Vector2(Width / 2, Height / 2));
+            }
+            if (currentstate.Buttons.X == ButtonState.Pressed && last.Buttons.X == ButtonState.Released && Xcanbeused)
+            {
+                specialX = true;
+                Xused = true;
+                Xcanbeused = false;
+                specialready = false;
+                emitterBlue.Trigger(new Vector2(Width / 2, Height / 2));
+            }
+
+            //with no sphere falling, either the game is over or a new sphere enters at [0,4]
+            if (!spherefalling)
+            {
+                if (IsGameOver())
+                {
+                    gameOver = true;
+                    back2menu = true;
+                    // Game1 opens the storage selector once when the full game has no device to
+                    // save the score to.
+                    if (!Guide.IsTrialMode && (Engine.device == null || !Engine.device.IsConnected))
+                        devicemissing = true;
+                    return;
+                }
+                fallingsphere = new Sphere();
+                x = 0;
+                y = 4;
+                PlaceSphere(fallingsphere, x, y);
+                spherefalling = true;
+                seconds = 0;
+            }
+            else
+            {
+                seconds += Engine.GameTime.ElapsedGameTime.TotalSeconds;
+            }
+
+            //the triggers move the falling sphere to the lane on either side
+            UpdateLane(currentstate.Triggers.Left, last.Triggers.Left, ref lefttime, ref leftheld, -1);
+            UpdateLane(currentstate.Triggers.Right, last.Triggers.Right, ref righttime, ref rightheld, 1);
+
+            // The sphere drops one cell every fallinterval seconds. A sphere that entered in this
+            // update has seconds at 0, so it waits a whole interval first.
+            if (spherefalling && seconds >= fallinterval)
+            {
+                seconds = 0;
+                if (!MoveFallingSphere(x + 1, y))
+                {
+                    //it cannot drop any further, so it lands
+                    spherefalling = false;
+                    DetectPattern();
+                    uint patterns = 0;
+                    foreach (Sphere sph in Spheres)
+                    {
+                        if (sph != null && sph.Pattern)
+                            patterns++;
+                    }
+                    onerevscore = 10 * patterns;
+                }
+            }
+
+            //the time hand turns, and each time it passes 360 degrees a revolution ends
+            timerotation += timehandrate;
+            if (timerotation >= 360)
+            {
+                timerotation -= 360;
+                EndRevolution();
             }
         }
         #endregion
@@ -430,6 +558,148 @@ namespace Escapism
                 }
             }
             
+        }
+
+        /// <summary>
+        /// Puts a sphere in cell [i, j] and moves its model there. Column i runs across the screen
+        /// and row j up and down, 10 units a cell, centred on the origin.
+        /// </summary>
+        private void PlaceSphere(Sphere sphere, int i, int j)
+        {
+            Spheres[i, j] = sphere;
+            sphere.Position = new Vector3(10 * (i - 3.5f), 10 * (3.5f - j), 0);
+        }
+
+        /// <summary>
+        /// Moves the falling sphere to cell [i, j] when one is falling and that cell is inside the
+        /// grid and empty. Returns whether it moved.
+        /// </summary>
+        private bool MoveFallingSphere(int i, int j)
+        {
+            // Cells outside the circle hold the placeholder spheres from Limits, so they block the
+            // move like any other sphere.
+            if (spherefalling && i >= 0 && i < 8 && j >= 0 && j < 8 && Spheres[i, j] == null)
+            {
+                Spheres[x, y] = null;
+                x = i;
+                y = j;
+                PlaceSphere(fallingsphere, x, y);
+                return true;
+            }
+            return false;
+        }
+
+        /// <summary>
+        /// Reads one trigger. A press moves the falling sphere one lane by step. Once the trigger
+        /// has been held a second, the move repeats every quarter second with the key spam sound.
+        /// </summary>
+        private void UpdateLane(float trigger, float lasttrigger, ref int time, ref bool held, int step)
+        {
+            if (trigger > 0.5f)
+            {
+                if (lasttrigger <= 0.5f)
+                {
+                    time = 0;
+                    held = false;
+                    MoveFallingSphere(x, y + step);
+                }
+                else
+                {
+                    // time counts updates of 1/60 s since the press: 60 make a second and 15 a
+                    // quarter second.
+                    time++;
+                    if (time >= 60)
+                        held = true;
+                    if (held && time % 15 == 0)
+                    {
+                        Game1.soundeffect[0].Play();
+                        MoveFallingSphere(x, y + step);
+                    }
+                }
+            }
+            else
+            {
+                time = 0;
+                held = false;
+            }
+        }
+
+        /// <summary>
+        /// Ends a revolution of the time hand. Landed spheres in a pattern or of a special's colour
+        /// leave and score, the rest slide along their lanes towards x = 7, and every 30 spheres
+        /// cleared make the used specials usable again.
+        /// </summary>
+        private void EndRevolution()
+        {
+            uint removed = 0;
+            for (int i = 0; i < 8; i++)
+            {
+                for (int j = 0; j < 8; j++)
+                {
+                    Sphere sph = Spheres[i, j];
+                    // The placeholders outside the circle and the sphere still falling stay.
+                    if (sph != null && !sph.OutsideCircle && !(spherefalling && sph == fallingsphere))
+                    {
+                        // Colour 1 is red (B), 2 green (A) and 3 blue (X).
+                        if (sph.Pattern || (specialB && sph.Color == 1) || (specialA && sph.Color == 2) || (specialX && sph.Color == 3))
+                        {
+                            Spheres[i, j] = null;
+                            removed++;
+                        }
+                    }
+                }
+            }
+            score += 10 * removed;
+            special += removed;
+            if (removed > 0)
+                sphereSE.Play();
+            onerevscore = 0;
+            specialA = false;
+            specialB = false;
+            specialX = false;
+
+            // Each lane is walked from x = 6 back to 0, so every landed sphere slides down onto the
+            // ones already settled below it. Placeholders and the falling sphere stop it.
+            for (int j = 0; j < 8; j++)
+            {
+                for (int i = 6; i >= 0; i--)
+                {
+                    Sphere sph = Spheres[i, j];
+                    if (sph != null && !sph.OutsideCircle && !(spherefalling && sph == fallingsphere))
+                    {
+                        int k = i;
+                        while (k < 7 && Spheres[k + 1, j] == null)
+                            k++;
+                        if (k != i)
+                        {
+                            Spheres[i, j] = null;
+                            PlaceSphere(sph, k, j);
+                        }
+                    }
+                }
+            }
+
+            //every 30 spheres cleared, the specials used so far can be used again
+            while (special >= 30)
+            {
+                special -= 30;
+                specialready = true;
+                if (Aused)
+                {
+                    Acanbeused = true;
+                    Aused = false;
+                }
+                if (Bused)
+                {
+                    Bcanbeused = true;
+                    Bused = false;
+                }
+                if (Xused)
+                {
+                    Xcanbeused = true;
+                    Xused = false;
+                }
+            }
         }
 
         /// <summary>

@@ -539,7 +539,7 @@ namespace Escapism
 
                         }
                     }
-                    else if (selectedmenuoption == 1)
+                    else if (selectedmenuoption == 3)
                     {
                         if (tut.current == 0 && currentState.Buttons.B == ButtonState.Pressed && last.Buttons.B == ButtonState.Released)
                         {
@@ -683,6 +683,7 @@ namespace Escapism
                                 back2menu = false;
                                 camera.Position = new Vector3(0, 0, 100);
                                 MediaPlayer.Play(music[0]);
+                                currentsong = music[0];
                                 MainMenu.Visible = true;
                                 MediaPlayer.IsRepeating = true;
 
@@ -735,6 +736,7 @@ namespace Escapism
                                 back2menu = false;
                                 camera.Position = new Vector3(0, 0, 100);
                                 MediaPlayer.Play(music[0]);
+                                currentsong = music[0];
                                 selectedmenuoption = 0;
                                 MainMenu.Visible = true;
                                 MediaPlayer.IsRepeating = true;

@@ -19,11 +19,6 @@ namespace Escapism.Tests
     static class Play
     {
         /// <summary>
-        /// The storage folder of the last run.
-        /// </summary>
-        public static string storage;
-
-        /// <summary>
         /// What the run prints.
         /// </summary>
         static StringWriter screen;
@@ -52,8 +47,8 @@ namespace Escapism.Tests
             Board.specialB = false;
             Board.specialX = false;
             Engine.device = null;
-            storage = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
-            Environment.SetEnvironmentVariable("GAME_STORAGE", storage);
+            // Each run has a storage device of its own.
+            Environment.SetEnvironmentVariable("GAME_STORAGE", Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N")));
             Guide.SimulateTrialMode = trial;
             TextReader stdin = Console.In;
             TextWriter stdout = Console.Out;

@@ -248,30 +248,9 @@ namespace Escapism
                 musicplaying = true;
 
             //specials: each one bursts the spheres of its colour until the revolution ends
-            if (currentstate.Buttons.A == ButtonState.Pressed && last.Buttons.A == ButtonState.Released && Acanbeused)
-            {
-                specialA = true;
-                Aused = true;
-                Acanbeused = false;
-                specialready = false;
-                emitterGreen.Trigger(new Vector2(Width / 2, Height / 2));
-            }
-            if (currentstate.Buttons.B == ButtonState.Pressed && last.Buttons.B == ButtonState.Released && Bcanbeused)
-            {
-                specialB = true;
-                Bused = true;
-                Bcanbeused = false;
-                specialready = false;
-                emitterRed.Trigger(new Vector2(Width / 2, Height / 2));
-            }
-            if (currentstate.Buttons.X == ButtonState.Pressed && last.Buttons.X == ButtonState.Released && Xcanbeused)
-            {
-                specialX = true;
-                Xused = true;
-                Xcanbeused = false;
-                specialready = false;
-                emitterBlue.Trigger(new Vector2(Width / 2, Height / 2));
-            }
+            StartSpecial(currentstate.Buttons.A, last.Buttons.A, ref Acanbeused, ref Aused, ref specialA, emitterGreen);
+            StartSpecial(currentstate.Buttons.B, last.Buttons.B, ref Bcanbeused, ref Bused, ref specialB, emitterRed);
+            StartSpecial(currentstate.Buttons.X, last.Buttons.X, ref Xcanbeused, ref Xused, ref specialX, emitterBlue);
 
             //with no sphere falling, either the game is over or a new sphere enters at [0,4]
             if (!spherefalling)
@@ -590,6 +569,23 @@ namespace Escapism
         }
 
         /// <summary>
+        /// Starts a special when its button is pressed while it can be used: the spheres of its
+        /// colour burst until the revolution ends, and its emitter fires at the middle of the screen.
+        /// </summary>
+        private void StartSpecial(ButtonState button, ButtonState lastbutton, ref bool canbeused, ref bool used,
+            ref bool flag, ProjectMercury.Emitters.LineEmitter emitter)
+        {
+            if (button == ButtonState.Pressed && lastbutton == ButtonState.Released && canbeused)
+            {
+                flag = true;
+                used = true;
+                canbeused = false;
+                specialready = false;
+                emitter.Trigger(new Vector2(Width / 2, Height / 2));
+            }
+        }
+
+        /// <summary>
         /// Reads one trigger. A press moves the falling sphere one lane by step. Once the trigger
         /// has been held a second, the move repeats every quarter second with the key spam sound.
         /// </summary>
@@ -684,21 +680,12 @@ namespace Escapism
             {
                 special -= 30;
                 specialready = true;
-                if (Aused)
-                {
-                    Acanbeused = true;
-                    Aused = false;
-                }
-                if (Bused)
-                {
-                    Bcanbeused = true;
-                    Bused = false;
-                }
-                if (Xused)
-                {
-                    Xcanbeused = true;
-                    Xused = false;
-                }
+                Acanbeused |= Aused;
+                Bcanbeused |= Bused;
+                Xcanbeused |= Xused;
+                Aused = false;
+                Bused = false;
+                Xused = false;
             }
         }
 

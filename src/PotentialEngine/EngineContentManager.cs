@@ -27,8 +27,7 @@ namespace PotentialEngine
             object asset;
             if (!assets.TryGetValue(assetName, out asset))
             {
-                // The asset itself is disposed by Unload(assetName).
-                asset = ReadAsset<T>(assetName, disposable => { });
+                asset = ReadAsset<T>(assetName, null);
                 assets[assetName] = asset;
             }
             return (T)asset;

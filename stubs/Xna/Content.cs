@@ -3,7 +3,6 @@
 // PNG files give a texture's size, WAV files a sound's or song's duration; fonts and models are empty.
 using System;
 using System.Buffers.Binary;
-using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Microsoft.Xna.Framework.Audio;
@@ -22,50 +21,26 @@ namespace Microsoft.Xna.Framework.Content
         }
     }
 
-    /// <summary>Loads assets by name and keeps them until unloaded.</summary>
-    public class ContentManager : IDisposable
+    /// <summary>Loads assets by name from their placeholder files.</summary>
+    public class ContentManager
     {
-        Dictionary<string, object> loaded = new Dictionary<string, object>();
-        List<IDisposable> disposables = new List<IDisposable>();
-
         /// <summary>Makes a content manager reading from the program's folder.</summary>
         public ContentManager(IServiceProvider serviceProvider)
-            : this(serviceProvider, "")
         {
         }
 
-        /// <summary>Makes a content manager reading from a folder under the program's folder.</summary>
-        public ContentManager(IServiceProvider serviceProvider, string rootDirectory)
-        {
-            ServiceProvider = serviceProvider;
-            RootDirectory = rootDirectory;
-        }
-
-        /// <summary>The folder, under the program's folder, that asset names start from.</summary>
-        public string RootDirectory { get; set; }
-
-        /// <summary>The services the manager was made with.</summary>
-        public IServiceProvider ServiceProvider { get; }
-
-        /// <summary>Loads an asset, or gives the instance already loaded under that name.</summary>
+        /// <summary>Loads an asset (the engine's manager overrides this to keep one per name).</summary>
         public virtual T Load<T>(string assetName)
         {
-            object asset;
-            if (!loaded.TryGetValue(assetName, out asset))
-            {
-                asset = ReadAsset<T>(assetName, null);
-                loaded[assetName] = asset;
-            }
-            return (T)asset;
+            return ReadAsset<T>(assetName, null);
         }
 
         /// <summary>
-        /// Reads an asset afresh from its placeholder file. The disposable asset is passed to
-        /// recordDisposableObject, or kept by this manager for Unload when that is null.
+        /// Reads an asset afresh from its placeholder file and passes it to recordDisposableObject.
         /// </summary>
         protected virtual T ReadAsset<T>(string assetName, Action<IDisposable> recordDisposableObject)
         {
-            string path = Path.Combine(AppContext.BaseDirectory, RootDirectory, assetName.Replace('\\', '/'));
+            string path = Path.Combine(AppContext.BaseDirectory, assetName);
             string folder = Path.GetDirectoryName(path);
             string file = Path.GetFileName(path);
             path = Directory.Exists(folder)
@@ -85,25 +60,8 @@ namespace Microsoft.Xna.Framework.Content
                 nameof(SoundEffect) => new SoundEffect(assetName, WavDuration(path)),
                 _ => throw new ContentLoadException("Error loading \"" + assetName + "\". No reader for " + typeof(T))
             };
-            (recordDisposableObject ?? disposables.Add)((IDisposable)asset);
+            recordDisposableObject?.Invoke((IDisposable)asset);
             return (T)asset;
-        }
-
-        /// <summary>Disposes all assets this manager loaded and forgets them.</summary>
-        public virtual void Unload()
-        {
-            foreach (IDisposable disposable in disposables)
-            {
-                disposable.Dispose();
-            }
-            disposables.Clear();
-            loaded.Clear();
-        }
-
-        /// <summary>Unloads all assets.</summary>
-        public void Dispose()
-        {
-            Unload();
         }
 
         /// <summary>Makes a texture of the size in a PNG file's IHDR chunk.</summary>

@@ -226,7 +226,7 @@ namespace Microsoft.Xna.Framework.Graphics
         public int Height { get; }
 
         /// <summary>The asset name, or "texture WxH" for one made in code.</summary>
-        public string Name { get; set; }
+        public string Name { get; }
 
         /// <summary>Sets the pixels (kept nowhere).</summary>
         public void SetData<T>(T[] data) where T : struct
@@ -257,7 +257,7 @@ namespace Microsoft.Xna.Framework.Graphics
     }
 
     /// <summary>Draws textures and strings on a device's text screen.</summary>
-    public class SpriteBatch : IDisposable
+    public class SpriteBatch
     {
         GraphicsDevice device;
 
@@ -293,11 +293,6 @@ namespace Microsoft.Xna.Framework.Graphics
         public void DrawString(SpriteFont spriteFont, string text, Vector2 position, Color color)
         {
             device.AddLine("\"" + text + "\"", position.X, position.Y);
-        }
-
-        /// <summary>Frees the batch (nothing to free).</summary>
-        public void Dispose()
-        {
         }
     }
 

@@ -204,12 +204,6 @@ namespace Microsoft.Xna.Framework
 
         /// <summary>The y of the top edge.</summary>
         public int Top => Y;
-
-        /// <summary>The x just past the right edge.</summary>
-        public int Right => X + Width;
-
-        /// <summary>The y just past the bottom edge.</summary>
-        public int Bottom => Y + Height;
     }
 
     /// <summary>Angle constants and conversions.</summary>

@@ -559,9 +559,11 @@ namespace Escapism
                     currentleveltexture = Game1.levels[currentlevelint];
                     currentlevelsong = Game1.music[songint];
                     // The new song starts right away. Because IsRepeating is false, this song will
-                    // stop on its own at its end and raise this handler again.
+                    // stop on its own at its end and raise this handler again. The handler is
+                    // removed before it is added, so the board keeps a single subscription.
                     MediaPlayer.Play(currentlevelsong);
                     Game1.currentsong = currentlevelsong;
+                    MediaPlayer.ActiveSongChanged -= new EventHandler(MediaPlayer_MediaStateChanged);
                     MediaPlayer.ActiveSongChanged += new EventHandler(MediaPlayer_MediaStateChanged);
                 }
             }

@@ -169,8 +169,8 @@ namespace Escapism
             PotentialEngine.Engine.Update(gameTime);
             // This check comes first in Update. While the player's own music has taken over the
             // MediaPlayer, the Error screen blocks input and update for every other screen. The
-            // branches below are else-ifs, so the rest of this frame is skipped.
-            if (!MediaPlayer.GameHasControl && !Error.Visible)
+            // branches below are else-ifs, so the rest of every such frame is skipped.
+            if (!MediaPlayer.GameHasControl)
             {
                 Error.Visible = true;
                 Error.BlocksInput = true;
@@ -670,14 +670,16 @@ namespace Escapism
                         }
                         else
                         {
-                            // Teardown waits for the fade to cover the screen. The board is
-                            // unloaded and dropped, the camera goes back to its menu position, and
-                            // the menu track is restarted on repeat.
+                            // Teardown waits for the fade to cover the screen. The board's
+                            // song-change handler is removed, the board is unloaded and dropped,
+                            // the camera goes back to its menu position, and the menu track is
+                            // restarted on repeat.
                             if (fade.clearout == true)
                             {
                                 MainGame.Visible = false;
                                 MainGame.Components.Clear();
                                 board.back2menu = false;
+                                MediaPlayer.ActiveSongChanged -= board.MediaPlayer_MediaStateChanged;
                                 board.UnLoadContent();
                                 board = null;
                                 back2menu = false;

@@ -27,10 +27,10 @@ namespace Escapism
         static Model[] msphere = new Model[3];
         static Model[] mcube = new Model[3];
         /// <summary>
-        /// Each sphere has its own Random, and several made in quick succession can share a
-        /// time-based seed and so the same colour.
+        /// All spheres share one Random. A Random for each sphere, made in quick succession,
+        /// could share a time-based seed and so give the same colour.
         /// </summary>
-        Random random = new Random();
+        static Random random = new Random();
 
         Vector3 position;
 

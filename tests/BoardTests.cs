@@ -166,6 +166,8 @@ namespace Escapism.Tests
             string output = Play.Trial(Script(level1, (Action)FillEntryLane, "wait 2"));
             Play.InOrder(Play.LastScreen(output), "GameOverTrial at 0,0", "\"???\" at 635,234", "\"0\" at 635,270", "\"1\" at 635,306",
                 "\"Score is not saved in trial mode.\" at 425,450");
+            output = Play.Trial(Script(level1, (Action)FillEntryLane, "wait 2", "Start", "wait 1", "A", "A", "A", "wait 1", "A", "wait 31"));
+            Assert.Contains("\"2\" at 80,195", Play.LastScreen(output));
 
             Action pattern = () =>
             {

@@ -78,9 +78,10 @@ namespace Escapism.Tests
         [Fact]
         public void ThePlayersMusicCoversTheGameUntilItStops()
         {
-            string output = Play.Trial("Start", "music", "wait 1", "music");
+            string output = Play.Trial("Start", "music", "wait 1", "Down", "A", "wait 1", "music");
 
             Play.InOrder(output, "TrialMenu", "--- ", "clear 0,0,0\nContent/Screens/MusicIssue at 0,0\nsong Content/Songs/Level0\n--- ", "TrialMenu");
+            Assert.DoesNotContain("ControllerLayout", output);
         }
 
         [Fact]

@@ -131,7 +131,7 @@ namespace Escapism
             description[5] = PotentialEngine.Engine.Content.Load<Texture2D>("Content/Screens/DescExit");
             backnext[0] = PotentialEngine.Engine.Content.Load<Texture2D>("Content/Screens/Back");
             backnext[1] = PotentialEngine.Engine.Content.Load<Texture2D>("Content/Screens/Next");
-            Menu p = new Menu(PotentialEngine.Engine.Content.Load<Texture2D>("Content/Screens/Menu"), PotentialEngine.Engine.Content.Load<Texture2D>("Content/Screens/TrialMenu"), PotentialEngine.Engine.Content.Load<Texture2D>("Content/Screens/A"), MainMenu);
+            new Menu(PotentialEngine.Engine.Content.Load<Texture2D>("Content/Screens/Menu"), PotentialEngine.Engine.Content.Load<Texture2D>("Content/Screens/TrialMenu"), PotentialEngine.Engine.Content.Load<Texture2D>("Content/Screens/A"), MainMenu);
             t[0] = PotentialEngine.Engine.Content.Load<Texture2D>("Content/Screens/ControllerLayout");
             t[1] = PotentialEngine.Engine.Content.Load<Texture2D>("Content/Screens/HowToPlay");
             cre = PotentialEngine.Engine.Content.Load<Texture2D>("Content/Screens/Credits");
@@ -142,7 +142,7 @@ namespace Escapism
             PotentialEngine.Engine.Services.AddService(typeof(PotentialEngine.Camera), camera);
             e = new ErrorScreen(PotentialEngine.Engine.Content.Load<Texture2D>("Content/Screens/MusicIssue"), Error);
             firstscreen = new IntialScreen(PotentialEngine.Engine.Content.Load<Texture2D>("Content/Screens/Title"), Title);
-            PauseGame pau = new PauseGame(PotentialEngine.Engine.Content.Load<Texture2D>("Content/Screens/Pause"), PotentialEngine.Engine.Content.Load<Texture2D>("Content/Screens/PauseTrial"), Pause);
+            new PauseGame(PotentialEngine.Engine.Content.Load<Texture2D>("Content/Screens/Pause"), PotentialEngine.Engine.Content.Load<Texture2D>("Content/Screens/PauseTrial"), Pause);
             fade = new FadeOut(Transitions);
             // For the 1280x720 viewport this gives a title-safe rectangle of 1024x576. Rectangle
             // keeps only that size.
@@ -162,7 +162,7 @@ namespace Escapism
         /// </summary>
         void confirmwarning(IAsyncResult result)
         {
-            int? a = Guide.EndShowMessageBox(result);
+            Guide.EndShowMessageBox(result);
         }
         protected override void Update(GameTime gameTime)
         {
@@ -412,12 +412,12 @@ namespace Escapism
                             if (PotentialEngine.Engine.device != null && PotentialEngine.Engine.device.IsConnected)
                             {
                                 loadeddata = LoadSave.LoadGame(PotentialEngine.Engine.device);
-                                Scores s = new Scores(loadeddata, lboard, Leaderboard);
+                                new Scores(loadeddata, lboard, Leaderboard);
                             }
                             else
                             {
                                 loadeddata.Level = -1;
-                                Scores s = new Scores(true, lboard, Leaderboard);
+                                new Scores(true, lboard, Leaderboard);
 
                             }
                             Leaderboard.Visible = true;
@@ -438,7 +438,7 @@ namespace Escapism
                         }
                         else if (selectedmenuoption == 4)
                         {
-                            Credit c = new Credit(cre, Credits);
+                            new Credit(cre, Credits);
                             Credits.Visible = true;
                             Credits.BlocksDraw = true;
                             Credits.BlocksInput = true;
@@ -593,7 +593,7 @@ namespace Escapism
                         {
                             loadeddata = LoadSave.LoadGame(PotentialEngine.Engine.device);
                             Leaderboard.Components.Clear();
-                            Scores s = new Scores(loadeddata, lboard, Leaderboard);
+                            new Scores(loadeddata, lboard, Leaderboard);
                         }
                         load = false;
                     }

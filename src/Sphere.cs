@@ -97,7 +97,7 @@ namespace Escapism
             RectangleEmitter.ReleaseQuantity = 5;
             // Set from the 200 default at construction; Update copies Escale again each time it
             // fires.
-            RectangleEmitter.ReleaseScale = (float)escale;
+            RectangleEmitter.ReleaseScale = escale;
             RectangleEmitter.ReleaseSpeed = new ProjectMercury.VariableFloat { Value = 50f, Variation = 1 };
             RectangleEmitter.ReleaseOpacity = new ProjectMercury.VariableFloat { Value = 0.2f, Variation = 0 };
             RectangleEmitter.Term = 0.2f;
@@ -126,7 +126,7 @@ namespace Escapism
             // on (A for green, B for red, X for blue).
             if (pattern || (Board.specialA && color==2) || (Board.specialB && color==1) || (Board.specialX && color==3))
             {
-                RectangleEmitter.ReleaseScale = (float)escale;
+                RectangleEmitter.ReleaseScale = escale;
                 // The board position is projected to screen pixels because the emitter works in
                 // 2D; Z is left at 0.
                 Vector3 point = Engine.GraphicsDevice.Viewport.Project(

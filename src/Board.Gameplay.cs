@@ -572,11 +572,11 @@ namespace Escapism
         /// colour burst until the revolution ends, and its emitter fires at the middle of the screen.
         /// </summary>
         private void StartSpecial(ButtonState button, ButtonState lastbutton, ref bool canbeused, ref bool used,
-            ref bool flag, ProjectMercury.Emitters.LineEmitter emitter)
+            ref bool active, ProjectMercury.Emitters.LineEmitter emitter)
         {
             if (button == ButtonState.Pressed && lastbutton == ButtonState.Released && canbeused)
             {
-                flag = true;
+                active = true;
                 used = true;
                 canbeused = false;
                 specialready = false;

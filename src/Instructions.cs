@@ -65,15 +65,15 @@ namespace Escapism
             Engine.SpriteBatch.Begin();
 
             // Top is passed as X and Left as Y; both are 0, so the swap has no visible effect.
-            Vector2 size = new Vector2(Rectangle.Top, Rectangle.Left);
+            Vector2 position = new Vector2(Rectangle.Top, Rectangle.Left);
 
             // current must be a valid index into splash, and the page is drawn before the buttons
             // so they appear on top.
-            Engine.SpriteBatch.Draw(splash[current], size, Color.White);
+            Engine.SpriteBatch.Draw(splash[current], position, Color.White);
             // The two Game1.backnext buttons are drawn 20 pixels to either side of the page
             // origin.
-            Engine.SpriteBatch.Draw(Game1.backnext[0], size + new Vector2(20f, 0f), Color.White);
-            Engine.SpriteBatch.Draw(Game1.backnext[1], size - new Vector2(20f, 0f), Color.White);
+            Engine.SpriteBatch.Draw(Game1.backnext[0], position + new Vector2(20f, 0f), Color.White);
+            Engine.SpriteBatch.Draw(Game1.backnext[1], position - new Vector2(20f, 0f), Color.White);
             Engine.SpriteBatch.End();
         }
         

@@ -74,61 +74,61 @@ namespace Escapism
             Engine.GraphicsDevice.Clear(Color.Black);
             Engine.SpriteBatch.Begin();
 
-            Vector2 size = new Vector2(Rectangle.Left, Rectangle.Top);
+            Vector2 position = new Vector2(Rectangle.Left, Rectangle.Top);
             // Default marker position for option 0; each later option moves it down by about 40 to
             // 45 pixels.
-            Vector2 lastsize = new Vector2(770, 265);
+            Vector2 markerposition = new Vector2(770, 265);
 
             // Guide.IsTrialMode picks the trial splash and the TRIAL label, which is drawn at a
             // fixed screen position.
             if (Guide.IsTrialMode)
             {
-                Engine.SpriteBatch.Draw(trialsplash, size, Color.White);
+                Engine.SpriteBatch.Draw(trialsplash, position, Color.White);
                 Engine.SpriteBatch.DrawString(Engine.SpriteFont, string.Format("TRIAL"), new Vector2(1080, 70), Color.Black);
             }
             else
             {
-                Engine.SpriteBatch.Draw(splash, size, Color.White);
+                Engine.SpriteBatch.Draw(splash, position, Color.White);
             }
 
             // Game1.description must hold at least six textures, and each overlay is drawn after
             // the splash so it appears on top.
             if (Game1.selectedmenuoption == 0)
-                Engine.SpriteBatch.Draw(Game1.description[0], size, Color.White);
+                Engine.SpriteBatch.Draw(Game1.description[0], position, Color.White);
 
             if (Game1.selectedmenuoption == 1)
             {
-                lastsize = new Vector2(775, 305);
-                Engine.SpriteBatch.Draw(Game1.description[1], size, Color.White);
+                markerposition = new Vector2(775, 305);
+                Engine.SpriteBatch.Draw(Game1.description[1], position, Color.White);
             }
 
             if (Game1.selectedmenuoption == 2)
             {
-                lastsize = new Vector2(790, 350);
-                Engine.SpriteBatch.Draw(Game1.description[2], size, Color.White);
+                markerposition = new Vector2(790, 350);
+                Engine.SpriteBatch.Draw(Game1.description[2], position, Color.White);
             }
 
             if (Game1.selectedmenuoption == 3)
             {
-                lastsize = new Vector2(770, 390);
-                Engine.SpriteBatch.Draw(Game1.description[3], size, Color.White);
+                markerposition = new Vector2(770, 390);
+                Engine.SpriteBatch.Draw(Game1.description[3], position, Color.White);
             }
 
             if (Game1.selectedmenuoption == 4)
             {
-                lastsize = new Vector2(735, 435);
-                Engine.SpriteBatch.Draw(Game1.description[4], size, Color.White);
+                markerposition = new Vector2(735, 435);
+                Engine.SpriteBatch.Draw(Game1.description[4], position, Color.White);
             }
 
             if (Game1.selectedmenuoption == 5)
             {
-                lastsize = new Vector2(710, 475);
-                Engine.SpriteBatch.Draw(Game1.description[5], size, Color.White);
+                markerposition = new Vector2(710, 475);
+                Engine.SpriteBatch.Draw(Game1.description[5], position, Color.White);
             }
 
             // The marker texture is drawn last on every frame, beside the chosen option; a value
             // outside 0 to 5 leaves it at the option 0 position.
-            Engine.SpriteBatch.Draw(a, lastsize, Color.White);
+            Engine.SpriteBatch.Draw(a, markerposition, Color.White);
             
             Engine.SpriteBatch.End();
         }

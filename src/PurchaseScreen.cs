@@ -66,9 +66,9 @@ namespace Escapism
 
             // Only the left and top edges are used, and since Rectangle always starts at (0,0) the
             // texture is drawn unscaled at the top-left corner.
-            Vector2 size = new Vector2(Rectangle.Left, Rectangle.Top);
+            Vector2 position = new Vector2(Rectangle.Left, Rectangle.Top);
 
-            Engine.SpriteBatch.Draw(p, size, Color.White);
+            Engine.SpriteBatch.Draw(p, position, Color.White);
 
             Engine.SpriteBatch.End();
         }
